@@ -438,7 +438,7 @@ public class GameManager : MonoBehaviour {
 	public IEnumerator ShareScreenshot() {
 		isProcessing = true;
 
-		float highValue = PlayerPrefs.GetFloat ("hight");
+		float highValue = PlayerPrefs.GetFloat ("bestScore");
 
 		// wait for graphics to render
 		yield return new WaitForEndOfFrame();
