@@ -1,5 +1,4 @@
 // Replacement for HOTween (Holoville.HOTween): moves a Vector3 property of a target along the bounce-out curve over scaled time.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -48,9 +47,10 @@ namespace Holoville.HOTween {
 
 		void Update() {
 			foreach (Tween t in tweens.ToArray()) {
-				t.elapsed = Math.Min(t.elapsed + Time.deltaTime, t.duration);
-				t.property.SetValue(t.target, t.elapsed < t.duration ? t.from + (t.to - t.from) * Bounce(t.elapsed / t.duration) : t.to);
-				if (t.elapsed >= t.duration) {
+				t.elapsed += Time.deltaTime;
+				bool done = t.elapsed > t.duration - 0.0001f;
+				t.property.SetValue(t.target, done ? t.to : t.from + (t.to - t.from) * Bounce(t.elapsed / t.duration));
+				if (done) {
 					tweens.Remove(t);
 				}
 			}

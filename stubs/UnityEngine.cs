@@ -68,10 +68,11 @@ namespace UnityEngine {
 		public static void Frame() {
 			Time.frameCount++;
 			Time.deltaTime = Step * Time.timeScale;
-			clock += Time.deltaTime;
+			clock += 0.02 * Time.timeScale;
 			Time.time = (float)clock;
-			foreach (MonoBehaviour b in Behaviours()) {
-				if (!b.started && b.gameObject.activeInHierarchy) {
+			List<MonoBehaviour> fresh;
+			while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0) {
+				foreach (MonoBehaviour b in fresh.Where(b => b.gameObject.activeInHierarchy)) {
 					b.started = true;
 					b.Message("Start");
 				}
