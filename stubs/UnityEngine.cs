@@ -69,7 +69,6 @@ namespace UnityEngine {
 			Time.frameCount++;
 			Time.deltaTime = Step * Time.timeScale;
 			clock += 0.02 * Time.timeScale;
-			Time.time = (float)clock;
 			List<MonoBehaviour> fresh;
 			while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0) {
 				foreach (MonoBehaviour b in fresh.Where(b => b.gameObject.activeInHierarchy)) {
@@ -388,18 +387,12 @@ namespace UnityEngine {
 	}
 
 	public struct Rect {
-		public float x, y, width, height;
-
 		public Rect(float x, float y, float width, float height) {
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
 		}
 	}
 
 	public static class Time {
-		public static float deltaTime, time, timeScale = 1;
+		public static float deltaTime, timeScale = 1;
 		public static int frameCount;
 	}
 
@@ -586,7 +579,7 @@ namespace UnityEngine {
 	public class AndroidJavaObject {
 		readonly string name;
 
-		public AndroidJavaObject(string className, params object[] args) {
+		public AndroidJavaObject(string className) {
 			name = className;
 		}
 

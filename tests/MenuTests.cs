@@ -41,9 +41,15 @@ public class MenuTests {
 
 	[Fact]
 	public void ButtonActsOnTapAndCancelsOnSlide() {
-		Play("MainMenu", "slide Option");
+		Play("MainMenu");
+		Transform option = GameObject.Find("Option").transform;
+		Input.mousePosition = option.position;
+		Input.buttonDown = true;
+		Host.Frame();
+		Assert.Equal(1.1f, option.localScale.x);
+		Assert.Contains("sound Klik", Do("slide Option"));
 		Assert.Null(GameObject.Find("OptionUI"));
-		Assert.Equal(1, GameObject.Find("Option").transform.localScale.x);
+		Assert.Equal(1, option.localScale.x);
 		Assert.Contains("sound Klik", Do("tap Option"));
 		Assert.NotNull(GameObject.Find("OptionUI"));
 		Assert.Equal(1, GameObject.Find("Option").transform.localScale.x);
