@@ -173,7 +173,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public class GameObject : Object {
 		public string tag = "Untagged";
@@ -254,7 +254,7 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName) {
-			SendMessage(methodName, SendMessageOptions.RequireReceiver);
+			SendMessage(methodName, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options) {
