@@ -141,7 +141,8 @@ public class ButtonManager : MonoBehaviour {
 
 	void Option() {
 		OptionUI.SetActive (true);
-		// Opening options re-syncs the BGM checkmark with Global.BgmCondition.
+		// Opening options re-syncs the SFX and BGM checkmarks with Global's conditions.
+		SfxCentang.SetActive(Global.SfxCondition);
 		if (Global.BgmCondition) {
 			BgmCentang.SetActive(true);
 		}

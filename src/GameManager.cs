@@ -15,6 +15,7 @@ public class GameManager : MonoBehaviour {
 	GameObject player;
 	//UI
 	public float high = 0;
+	float distance = 0;
 	public TextMesh highText, yourScore, bestScore;
 	public GameObject FailUI;
 
@@ -69,11 +70,10 @@ public class GameManager : MonoBehaviour {
 	void Update () {
 		if (!GameOver ) {
 			if (scoring == true) {
-				// Distance grows by one metre per second of scaled time and is rounded to
-				// hundredths every frame. Example: 12.3467 becomes 12.35; a frame adding less than
-				// 0.005 is lost to the rounding.
-				high += Time.deltaTime;
-				high = Mathf.Round (high * 100) / 100;
+				// Distance grows by one metre per second of scaled time; the score is that distance
+				// rounded to hundredths. Example: 12.3467 becomes 12.35.
+				distance += Time.deltaTime;
+				high = Mathf.Round (distance * 100) / 100;
 				highText.text = high.ToString () + " M";
 
 				// Checked every scoring frame; the stored level in AchievementUnlocked keeps each
@@ -175,7 +175,7 @@ public class GameManager : MonoBehaviour {
             // The leaderboard takes hundredths of a metre as an int. Example: 12.5 m is reported
             // as 1250.
             float temp = high*100;
-			Social.ReportScore(Mathf.FloorToInt(temp), "<LEADERBOARD_ID>", (bool success) => {
+			Social.ReportScore(Mathf.RoundToInt(temp), "<LEADERBOARD_ID>", (bool success) => {
 			});
         }
         // Read back from PlayerPrefs so the label always shows the stored best.
@@ -449,6 +449,7 @@ public class GameManager : MonoBehaviour {
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 
 		// save the file
 		string destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -466,7 +467,7 @@ public class GameManager : MonoBehaviour {
 			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "I just got " + highValue +" m jump #Test by @elletra. Let's see if you can beat me!" );
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

@@ -12,7 +12,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine {
 	public static class Host {
-		public const float Step = 0.02f;
+		public static double Step = 0.02;
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		public static readonly List<GameObject> Objects = new List<GameObject>();
 		public static bool Quit;
@@ -29,6 +29,7 @@ namespace UnityEngine {
 			pending = null;
 			Quit = false;
 			clock = 0;
+			Step = 0.02;
 			Time.timeScale = 1;
 			Application.persistentDataPath = dataPath;
 			Directory.CreateDirectory(dataPath);
@@ -67,8 +68,8 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			Time.frameCount++;
-			Time.deltaTime = Step * Time.timeScale;
-			clock += 0.02 * Time.timeScale;
+			Time.deltaTime = (float)(Step * Time.timeScale);
+			clock += Step * Time.timeScale;
 			List<MonoBehaviour> fresh;
 			while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0) {
 				foreach (MonoBehaviour b in fresh.Where(b => b.gameObject.activeInHierarchy)) {
@@ -162,6 +163,10 @@ namespace UnityEngine {
 				Copy(child.gameObject, copy.transform);
 			}
 			return copy;
+		}
+
+		public static void Destroy(Object obj) {
+			obj.destroyed = true;
 		}
 
 		public static void Destroy(Object obj, float t) {
@@ -454,7 +459,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static float Round(float f) => (float)Math.Round(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
+		public static int RoundToInt(float f) => (int)Math.Round(f);
 	}
 
 	public static class Random {
@@ -518,7 +523,7 @@ namespace UnityEngine {
 
 	public enum TextureFormat { RGB24 }
 
-	public class Texture2D {
+	public class Texture2D : Object {
 		readonly int width, height;
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) {

@@ -46,6 +46,9 @@ public class GameplayTests {
 		Assert.Equal(24, GameObject.Find("Tile0").transform.position.y);
 		Do("wait 27.5");
 		Assert.Single(Host.Objects, o => o.name == "Obstacle(Clone)");
+		Host.Step = 1 / 60.0;
+		Do("wait 0.5");
+		Assert.Equal("30 M", Text("Distance"));
 	}
 
 	[Fact]
