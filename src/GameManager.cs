@@ -174,8 +174,7 @@ public class GameManager : MonoBehaviour {
             PlayerPrefs.SetFloat("bestScore", high);
             // The leaderboard takes hundredths of a metre as an int. Example: 12.5 m is reported
             // as 1250.
-            float temp = high*100;
-			Social.ReportScore(Mathf.RoundToInt(temp), "<LEADERBOARD_ID>", (bool success) => {
+			Social.ReportScore(Mathf.RoundToInt(high*100), "<LEADERBOARD_ID>", (bool success) => {
 			});
         }
         // Read back from PlayerPrefs so the label always shows the stored best.
